@@ -1,0 +1,10 @@
+using System;
+
+namespace taldario.PDFCreator.Setup.GUI.Helper
+{
+    public interface IAppSearchWrapper
+    {
+        Version GetVersionProductVersionFromUpgradeCode();
+        string GetProductCodeFromUpgradeCode();
+    }
+}

@@ -1,0 +1,7 @@
+namespace taldario.PDFCreator.Setup.Helper
+{
+    public interface IAssemblyHelper
+    {
+        string GetAssemblyDirectory();
+    }
+}

@@ -1,0 +1,7 @@
+namespace taldario.PDFCreator.Setup.Helper
+{
+    public interface IInnoSetupHelper
+    {
+        bool IsPdfcreatorInnoSetupInstalled();
+    }
+}

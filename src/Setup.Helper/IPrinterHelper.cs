@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace taldario.PDFCreator.Setup.Helper
+{
+    public interface IPrinterHelper
+    {
+        List<string> GetPdfCreatorPrinters();
+    }
+}

@@ -1,0 +1,9 @@
+namespace taldario.PDFCreator.Setup.Shared.Helper
+{
+    public enum SetupMode
+    {
+        Interactive,
+        Silent,
+        VerySilent
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace taldario.PDFCreator.Setup.Shared.Interfaces
+{
+    public interface ITools
+    {
+        Version GetInstalledPdfArchitectVersion();
+    }
+}

@@ -1,0 +1,8 @@
+using taldario.Translatable;
+
+namespace taldario.PDFCreator.Setup.Shared.Translations
+{
+    public class ActivationTranslation : ITranslatable
+    {
+    }
+}

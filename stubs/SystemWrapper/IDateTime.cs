@@ -1,0 +1,7 @@
+// Stand-in for the SystemWrapper library: used only as a type.
+namespace SystemInterface
+{
+    public interface IDateTime
+    {
+    }
+}
