@@ -54,11 +54,11 @@ namespace taldario.PDFCreator.Setup.GUI.ViewModels
         }
 
         /// <summary>
-        /// Returns the raw InstalledSuccessfully result, with no negation.
+        /// Shown only when the install did not succeed.
         /// </summary>
         public bool IsStepRequired(UserInput userInput)
         {
-            return _setupStatusProvider.Status.InstalledSuccessfully();
+            return !_setupStatusProvider.Status.InstalledSuccessfully();
         }
 
         public Task ExecuteWorkflowStep(UserInput userInput)

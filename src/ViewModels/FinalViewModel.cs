@@ -142,11 +142,11 @@ namespace taldario.PDFCreator.Setup.GUI.ViewModels
         }
 
         /// <summary>
-        /// Shown only when the install did not succeed.
+        /// Shown only after a successful install.
         /// </summary>
         public bool IsStepRequired(UserInput userInput)
         {
-            return !_setupStatusProvider.Status.InstalledSuccessfully();
+            return _setupStatusProvider.Status.InstalledSuccessfully();
         }
 
         virtual public Task ExecuteWorkflowStep(UserInput userInput)

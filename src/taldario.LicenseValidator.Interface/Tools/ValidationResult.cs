@@ -1,0 +1,8 @@
+namespace taldario.LicenseValidator.Interface.Tools
+{
+    public enum ValidationResult
+    {
+        Valid,
+        InvalidSyntax
+    }
+}

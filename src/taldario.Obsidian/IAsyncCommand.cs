@@ -1,0 +1,10 @@
+using System.Threading.Tasks;
+using System.Windows.Input;
+
+namespace taldario.Obsidian
+{
+    public interface IAsyncCommand : ICommand
+    {
+        Task ExecuteAsync(object parameter);
+    }
+}
