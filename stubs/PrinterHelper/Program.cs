@@ -24,11 +24,8 @@ namespace PrinterHelper
             }
 
             foreach (var printer in printers)
-            {
                 using (var key = Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Control\Print\Printers\" + printer))
                     key.SetValue("Port", Port);
-                Console.WriteLine("Added printer " + printer);
-            }
             return 0;
         }
 

@@ -24,6 +24,8 @@ namespace WixSharp.UI
             _productCode = new Guid(_package["ProductCode"]).ToString("B").ToUpperInvariant();
             ProductVersion = _package["ProductVersion"];
             LogFile = Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(msiFile) + ".log");
+            // Windows Installer's uninstall key exists on every Windows; an emulated registry gets it here.
+            Registry.LocalMachine.CreateSubKey(UninstallPath).Dispose();
             using (var key = Registry.LocalMachine.OpenSubKey(UninstallPath + "\\" + _productCode))
                 IsCurrentlyInstalled = key != null;
         }

@@ -20,14 +20,13 @@ using Xunit;
 
 namespace GUI.Tests
 {
-    // Runs SetupRunner through the Windows Installer and printer stand-ins on a cleared registry.
     [Collection("Registry")]
-    public class SetupRunnerTests : IDisposable, ISettingsBackup, IPdfArchitectTool, IUserInputHelper, IAssemblyHelper
+    public class SetupRunnerTests : IDisposable
     {
         private const string Uninstall = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
         private readonly string _upgradeCode = ProjectConstants.UpgradeCode.ToString("B");
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "SetupRunnerTests" + Guid.NewGuid().ToString("N"));
-        private readonly List<(RegistryStorage, Data)> _saved = new List<(RegistryStorage, Data)>();
+        private readonly List<(string, Data, bool)> _saved = new List<(string, Data, bool)>();
         private readonly List<string> _actions = new List<string>();
         private readonly List<(int, int)> _progress = new List<(int, int)>();
         private readonly SetupRunnerTranslation _texts = new SetupRunnerTranslation();
@@ -37,10 +36,9 @@ namespace GUI.Tests
         {
             foreach (var key in new[] { Uninstall, PrinterHelper.PrintersPath, ProjectConstants.RegistrySettingsPath })
             {
-                var storage = new RegistryStorage(RegistryHive.LocalMachine, key, true);
                 var data = Data.CreateDataStorage();
-                storage.ReadData(data);
-                _saved.Add((storage, data));
+                new RegistryStorage(RegistryHive.LocalMachine, key, true).ReadData(data);
+                _saved.Add((key, data, Registry.LocalMachine.OpenSubKey(key) != null));
                 Registry.LocalMachine.DeleteSubKeyTree(key, false);
             }
             Directory.CreateDirectory(_dir);
@@ -49,8 +47,12 @@ namespace GUI.Tests
 
         public void Dispose()
         {
-            foreach (var (storage, data) in _saved)
-                storage.WriteData(data);
+            foreach (var (key, data, existed) in _saved)
+            {
+                new RegistryStorage(RegistryHive.LocalMachine, key, true).WriteData(data);
+                if (existed)
+                    Registry.LocalMachine.CreateSubKey(key).Dispose();
+            }
             Directory.Delete(_dir, true);
             File.Delete(_dir + ".log");
         }
@@ -126,10 +128,11 @@ namespace GUI.Tests
             var package = Path.Combine(_dir, Path.GetFileName(_dir) + ".msi");
             File.WriteAllLines(package, new[] { "ProductVersion=3.1.0.7", "ProductCode={" + Guid.NewGuid() + "}", "UpgradeCode=" + _upgradeCode, extraLine });
             var starter = new ProcessStarter();
+            var fakes = new Fakes();
             var printers = new PrinterHelper();
             var runner = new SetupRunner(new SetupParamsHelper(), new InnoSetupHelper(), printers,
-                new PrinterInstaller(new RuntimeFileLocationProvider(this), starter, printers), this, this,
-                new FreeEditionProperties(), this, new TranslationFactory(), new AppSearchWrapper(),
+                new PrinterInstaller(new RuntimeFileLocationProvider(fakes), starter, printers), fakes, fakes,
+                new FreeEditionProperties(), fakes, new TranslationFactory(), new AppSearchWrapper(),
                 new GenericSetupWrapper(new Lazy<GenericSetup>(() => new GenericSetup(package))), starter);
             runner.InitSetup();
             runner.CurrentActionChanged += (s, a) => _actions.Add(a);
@@ -146,15 +149,18 @@ namespace GUI.Tests
             }
         }
 
-        // xunit runs a shadow copy of GUI.exe; the stand-in programs are in the output folder.
-        public string GetAssemblyDirectory() => AppDomain.CurrentDomain.BaseDirectory;
-        public void StoreSettings() { }
-        public void RestoreSettings() { }
-        public bool IsInstalled() => false;
-        public void CopyAndInstallInBackground(UserInput userInput) { }
-        public string CopyInstallerToInstallDir(UserInput userInput) => "";
-        public void SetCmpValues(PdfArchitectParameters parameters) { }
-        public UserInput GenerateDefaultUserInput() => _userInput;
-        public void ApplyRestrictions(UserInput userInput) { }
+        private class Fakes : ISettingsBackup, IPdfArchitectTool, IUserInputHelper, IAssemblyHelper
+        {
+            // xunit runs a shadow copy of GUI.exe; the stand-in programs are in the output folder.
+            public string GetAssemblyDirectory() => AppDomain.CurrentDomain.BaseDirectory;
+            public void StoreSettings() { }
+            public void RestoreSettings() { }
+            public bool IsInstalled() => false;
+            public void CopyAndInstallInBackground(UserInput userInput) { }
+            public string CopyInstallerToInstallDir(UserInput userInput) => "";
+            public void SetCmpValues(PdfArchitectParameters parameters) { }
+            public UserInput GenerateDefaultUserInput() => new UserInput();
+            public void ApplyRestrictions(UserInput userInput) { }
+        }
     }
 }
