@@ -10,6 +10,7 @@ namespace WixSharp.CommonTasks
     {
         public static string[] GetRelatedProducts(string upgradeCode)
         {
+            var wanted = new Guid(upgradeCode);
             using (var uninstall = Registry.LocalMachine.OpenSubKey(GenericSetup.UninstallPath))
             {
                 if (uninstall == null)
@@ -17,7 +18,7 @@ namespace WixSharp.CommonTasks
                 return uninstall.GetSubKeyNames().Where(name =>
                 {
                     using (var key = uninstall.OpenSubKey(name))
-                        return Guid.TryParse(key?.GetValue("UpgradeCode") as string, out var code) && code == new Guid(upgradeCode);
+                        return Guid.TryParse(key?.GetValue("UpgradeCode") as string, out var code) && code == wanted;
                 }).ToArray();
             }
         }
