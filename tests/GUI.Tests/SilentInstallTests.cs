@@ -1,5 +1,8 @@
 using System;
+using System.IO;
+using System.Threading.Tasks;
 using Microsoft.Win32;
+using SystemWrapper.IO;
 using taldario.PDFCreator.Setup.GUI;
 using taldario.PDFCreator.Setup.GUI.Helper;
 using taldario.PDFCreator.Setup.GUI.LaunchConditions;
@@ -100,6 +103,29 @@ namespace GUI.Tests
             finally
             {
                 Registry.CurrentUser.DeleteSubKeyTree(path, false);
+            }
+        }
+
+        [Fact]
+        public async Task VerySilent_WrongServicePassword_FailsTheLogonAndInstallsNothing()
+        {
+            // No setup runner is given: the run must stop at the service logon check.
+            var installer = new VerySilentInstaller(new EmptyLicenseCheckerBuilder(), null, null,
+                new InstallDirectoryHelper(new DirectoryWrap()), new ServiceLogonCheckHelper());
+            var userInput = new UserInput
+            {
+                InstallDirectory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")),
+                ServiceUsername = "root",
+                ServicePassword = "wrong" + Guid.NewGuid().ToString("N")
+            };
+
+            try
+            {
+                Assert.Equal(ExitReason.InvalidServiceLogon, await installer.Run(userInput));
+            }
+            finally
+            {
+                Directory.Delete(userInput.InstallDirectory, true);
             }
         }
 
