@@ -131,7 +131,7 @@ namespace GUI.Tests
             var fakes = new Fakes();
             var printers = new PrinterHelper();
             var runner = new SetupRunner(new SetupParamsHelper(), new InnoSetupHelper(), printers,
-                new PrinterInstaller(new RuntimeFileLocationProvider(fakes), starter, printers), fakes, fakes,
+                new PrinterInstaller(new RuntimeFileLocationProvider(new AssemblyHelper()), starter, printers), fakes, fakes,
                 new FreeEditionProperties(), fakes, new TranslationFactory(), new AppSearchWrapper(),
                 new GenericSetupWrapper(new Lazy<GenericSetup>(() => new GenericSetup(package))), starter);
             runner.InitSetup();
@@ -149,10 +149,8 @@ namespace GUI.Tests
             }
         }
 
-        private class Fakes : ISettingsBackup, IPdfArchitectTool, IUserInputHelper, IAssemblyHelper
+        private class Fakes : ISettingsBackup, IPdfArchitectTool, IUserInputHelper
         {
-            // xunit runs a shadow copy of GUI.exe; the stand-in programs are in the output folder.
-            public string GetAssemblyDirectory() => AppDomain.CurrentDomain.BaseDirectory;
             public void StoreSettings() { }
             public void RestoreSettings() { }
             public bool IsInstalled() => false;
