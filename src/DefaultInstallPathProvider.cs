@@ -16,9 +16,12 @@ namespace taldario.PDFCreator.Setup.GUI
             try
             {
                 var programFiles = Environment.GetEnvironmentVariable("PROGRAMFILES");
-                var path = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\taldario\PDFCreator\Program")?.GetValue("ApplicationPath")?.ToString();
+                using (var key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\taldario\PDFCreator\Program"))
+                {
+                    var path = key?.GetValue("ApplicationPath")?.ToString();
 
-                return !string.IsNullOrEmpty(path) ? path : PathSafe.Combine(programFiles, "PDFCreator");
+                    return !string.IsNullOrEmpty(path) ? path : PathSafe.Combine(programFiles, "PDFCreator");
+                }
             }
             catch (Exception)
             {

@@ -75,7 +75,7 @@ namespace taldario.PDFCreator.Setup.GUI
                 var updateVersion = setupStatus.IsUpdate;
 
                 var pdfArchitectCheck = userInput.PdfArchitectIsSelected;
-                var pdfArchitectAlreadyInstalled = false;
+                var pdfArchitectAlreadyInstalled = _alreadyInstalledpdfArchitectVersion != null;
                 var secondchancebutton = userInput.PdfArchitectSecondChanceSelection;
                 var boolOpenedAdvancedSettings = userInput.UserOpenedAdvancedSettings;
 

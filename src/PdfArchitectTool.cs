@@ -107,7 +107,7 @@ namespace taldario.PDFCreator.Setup.GUI
             try
             {
                 // Errors creating the key are ignored; the value writes that follow run anyway.
-                baseKey.CreateSubKey(subkey);
+                baseKey.CreateSubKey(subkey)?.Dispose();
             }
             catch
             {
@@ -188,9 +188,8 @@ namespace taldario.PDFCreator.Setup.GUI
                     }
                     catch
                     {
-                        // An error reading any entry ends the whole search with null instead of
-                        // moving on to the next entry.
-                        return null;
+                        // An entry that cannot be read is skipped, and the search moves on to the
+                        // next one.
                     }
                 }
             }

@@ -62,17 +62,19 @@ namespace taldario.PDFCreator.Setup.GUI
 
         private void UnpackDelta(string deltaFile, string sourceFile, string targetFile)
         {
-            var p = new System.Diagnostics.Process();
-            p.StartInfo.FileName = PathSafe.Combine(RuntimePath, "Octodiff.exe");
-            p.StartInfo.Arguments = $"patch \"{sourceFile}\" \"{deltaFile}\" \"{targetFile}\"";
-            p.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
-            p.Start();
-            // Waits with no timeout, so the getter blocks until patching finishes.
-            p.WaitForExit();
-
-            if (p.ExitCode != 0)
+            using (var p = new System.Diagnostics.Process())
             {
-                throw new System.Exception("Could not extract the x86 MSI file!");
+                p.StartInfo.FileName = PathSafe.Combine(RuntimePath, "Octodiff.exe");
+                p.StartInfo.Arguments = $"patch \"{sourceFile}\" \"{deltaFile}\" \"{targetFile}\"";
+                p.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
+                p.Start();
+                // Waits with no timeout, so the getter blocks until patching finishes.
+                p.WaitForExit();
+
+                if (p.ExitCode != 0)
+                {
+                    throw new System.Exception("Could not extract the x86 MSI file!");
+                }
             }
         }
     }

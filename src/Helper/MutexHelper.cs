@@ -55,8 +55,9 @@ namespace taldario.PDFCreator.Setup.GUI.Helper
                     using (mutex)
                     {
                         // An abandoned mutex throws here and counts as released. A mutex acquired
-                        // by WaitOne is never released before disposal.
+                        // by WaitOne is released at once, so this wait never holds it.
                         mutex.WaitOne();
+                        mutex.ReleaseMutex();
                         _logger.Debug("MSI Mutex was released");
                     }
                 }

@@ -152,6 +152,9 @@ namespace taldario.PDFCreator.Setup.GUI.Installer
                 3010 // reboot required
             };
 
+            // Restrictions are applied to the user input before any step that reads it.
+            _userInputHelper.ApplyRestrictions(userInput);
+
             var args = _setupParamsHelper.GetSetupArgs(userInput);
 
             if (_innoSetupHelper.IsPdfcreatorInnoSetupInstalled())
@@ -218,10 +221,6 @@ namespace taldario.PDFCreator.Setup.GUI.Installer
             _logger.Info("Run RunPreInstallTasks");
             UpdateCurrentAction(_translation.BackupSettingsAndPrinters);
 
-
-            // Restrictions are applied to the user input before any step that reads it.
-            _userInputHelper.ApplyRestrictions(userInput);
-
             // The printer list is taken before the install so that printers lost during the
             // install can be found afterwards.
             CollectCurrentPrinters();
@@ -274,8 +273,8 @@ namespace taldario.PDFCreator.Setup.GUI.Installer
         {
             try
             {
-                var key = Registry.LocalMachine.OpenSubKey(ProjectConstants.RegistrySettingsPath, true);
-                key?.SetValue("SetupLanguage", userInput.LanguageIso2LetterCode);
+                using (var key = Registry.LocalMachine.OpenSubKey(ProjectConstants.RegistrySettingsPath, true))
+                    key?.SetValue("SetupLanguage", userInput.LanguageIso2LetterCode);
             }
             catch (Exception ex)
             {

@@ -49,7 +49,7 @@ namespace taldario.PDFCreator.Setup.GUI.ViewModels
             Logger.Info("User declined PDF Architect install on second chance screen");
             _userInput.PdfArchitectSecondChanceSelection = PdfArchitectSecondChance.NoArchitectSelectionMade;
             _userInput.PdfArchitectIsSelected = false;
-            _taskCompletionSource.SetResult(null);
+            _taskCompletionSource.TrySetResult(null);
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace taldario.PDFCreator.Setup.GUI.ViewModels
             _userInput.PdfArchitectIsSelected = true;
             _userInput.PdfArchitectSecondChanceSelection = PdfArchitectSecondChance.ArchitectSelectionYes;
 
-            _taskCompletionSource.SetResult(null);
+            _taskCompletionSource.TrySetResult(null);
         }
 
         /// <summary>

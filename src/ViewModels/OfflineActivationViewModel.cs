@@ -138,8 +138,9 @@ namespace taldario.PDFCreator.Setup.GUI.ViewModels
             if (!SaveActivationElseNotifyUser())
                 return;
 
-            // SetResult throws if it runs twice, so this line may only be reached once.
-            _taskCompletionSource.SetResult(null);
+            // TrySetResult rather than SetResult, so a second click does not throw on an already
+            // completed task.
+            _taskCompletionSource.TrySetResult(null);
         }
 
         private bool SaveActivationElseNotifyUser()

@@ -87,7 +87,7 @@ namespace taldario.PDFCreator.Setup.GUI.ViewModels
             // The step ends only when the check passes; otherwise the user sees an error and stays
             // on the page.
             if (UserCanRunServices())
-                _taskCompletionSource.SetResult(null);
+                _taskCompletionSource.TrySetResult(null);
         }
 
         private bool UserCanRunServices()

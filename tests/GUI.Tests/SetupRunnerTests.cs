@@ -60,6 +60,8 @@ namespace GUI.Tests
         [Fact]
         public async Task RunInstall_InstallsPackageAndDefaultPrinter()
         {
+            // The free edition does not offer the hot folder, so its restriction deselects it.
+            _userInput.HotFolderIsSelected = true;
             var runner = Runner();
             var result = await runner.RunInstall(_userInput);
 
@@ -67,6 +69,7 @@ namespace GUI.Tests
             Assert.Equal(new[] { _texts.BackupSettingsAndPrinters, _texts.InstallingPDFCreator, _texts.InstallingPrinter }, _actions);
             Assert.Equal(new[] { (1, 4), (2, 4), (3, 4), (4, 4), (90, 100) }, _progress);
             Assert.Contains("Action start: InstallFiles", File.ReadAllText(runner.LogFile));
+            Assert.Contains(" HOTFOLDER=0 ", File.ReadAllText(runner.LogFile));
             Assert.Equal(new Version(3, 1, 0, 7), AppSearch.GetProductVersionFromUpgradeCode(_upgradeCode));
             Assert.Equal("PDFCreator", new PrinterHelper().GetPdfCreatorPrinters().Single(), true);
             using (var key = Registry.LocalMachine.OpenSubKey(ProjectConstants.RegistrySettingsPath))
@@ -132,7 +135,8 @@ namespace GUI.Tests
             var printers = new PrinterHelper();
             var runner = new SetupRunner(new SetupParamsHelper(), new InnoSetupHelper(), printers,
                 new PrinterInstaller(new RuntimeFileLocationProvider(new AssemblyHelper()), starter, printers), fakes, fakes,
-                new FreeEditionProperties(), fakes, new TranslationFactory(), new AppSearchWrapper(),
+                new FreeEditionProperties(), new UserInputHelper(new DefaultInstallPathProvider(), new FreeEditionProperties(), fakes),
+                new TranslationFactory(), new AppSearchWrapper(),
                 new GenericSetupWrapper(new Lazy<GenericSetup>(() => new GenericSetup(package))), starter);
             runner.InitSetup();
             runner.CurrentActionChanged += (s, a) => _actions.Add(a);
@@ -149,7 +153,7 @@ namespace GUI.Tests
             }
         }
 
-        private class Fakes : ISettingsBackup, IPdfArchitectTool, IUserInputHelper
+        private class Fakes : ISettingsBackup, IPdfArchitectTool
         {
             public void StoreSettings() { }
             public void RestoreSettings() { }
@@ -157,8 +161,6 @@ namespace GUI.Tests
             public void CopyAndInstallInBackground(UserInput userInput) { }
             public string CopyInstallerToInstallDir(UserInput userInput) => "";
             public void SetCmpValues(PdfArchitectParameters parameters) { }
-            public UserInput GenerateDefaultUserInput() => new UserInput();
-            public void ApplyRestrictions(UserInput userInput) { }
         }
     }
 }

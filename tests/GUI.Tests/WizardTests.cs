@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
 using SystemInterface.Diagnostics;
 using taldario.PDFCreator.Setup.GUI;
@@ -61,22 +62,45 @@ namespace GUI.Tests
             Assert.Equal(PdfArchitectSecondChance.ArchitectSelectionYes, _userInput.PdfArchitectSecondChanceSelection);
         }
 
-        /// <summary>
-        /// A fake helper: under Mono a named mutex stays while the pool thread MutexHelper acquired
-        /// it on lives, so the real one never shows the release.
-        /// </summary>
         [Fact]
         public async Task RunningApps_WaitsUntilBlockingAppCloses()
         {
-            var vm = new CheckForRunningAppsViewModel(_updater, _fakes);
+            var appStarted = new ManualResetEventSlim();
+            var appClosing = new ManualResetEventSlim();
+            var app = new Thread(() =>
+            {
+                using (var mutex = new Mutex(true, CheckForRunningAppsViewModel.PdfCreatorMutexName))
+                {
+                    appStarted.Set();
+                    appClosing.Wait();
+                    mutex.ReleaseMutex();
+                }
+            });
+            app.Start();
+            appStarted.Wait();
+            var vm = new CheckForRunningAppsViewModel(_updater, new MutexHelper());
             Assert.True(vm.IsStepRequired(_userInput));
 
             var step = vm.ExecuteWorkflowStep(_userInput);
             Assert.False(step.IsCompleted);
             Assert.Equal(vm.Translation.FormatAppIsRunning("PDFCreator"), vm.WarningMessage);
 
-            _fakes.AppClosed.SetResult(null);
-            await step;
+            appClosing.Set();
+            // The helper releases the mutex it waited for, so the next pass finds no app running.
+            Assert.Same(step, await Task.WhenAny(step, Task.Delay(10000)));
+        }
+
+        [Fact]
+        public void ServiceConfig_ApplyTwice_CompletesTheStepOnce()
+        {
+            // The system account needs no user picker, message or logon check.
+            var vm = new ServiceConfigViewModel(_updater, null, null, null);
+            var step = vm.ExecuteWorkflowStep(_userInput);
+
+            vm.ApplyCommand.Execute(null);
+            vm.ApplyCommand.Execute(null);
+
+            Assert.True(step.IsCompleted);
         }
 
         [Fact]
@@ -94,9 +118,8 @@ namespace GUI.Tests
             Assert.True(step.IsCompleted);
         }
 
-        private class Fakes : IProcessStarter, IPDFCreatorVersionHelper, IPdfArchitectTool, ISetupRunner, IMutexHelper
+        private class Fakes : IProcessStarter, IPDFCreatorVersionHelper, IPdfArchitectTool, ISetupRunner
         {
-            public readonly TaskCompletionSource<object> AppClosed = new TaskCompletionSource<object>();
             public string Started;
             public InstallResult Result;
             public IProcess StartWithSameElevation(ProcessStartInfo startInfo) => null;
@@ -116,8 +139,6 @@ namespace GUI.Tests
             public Task<InstallResult> RunInstall(UserInput userInput) => Task.FromResult(Result);
             public event EventHandler<ProgressEventArgs> ProgressPercentageChanged { add { } remove { } }
             public event EventHandler<string> CurrentActionChanged { add { } remove { } }
-            public bool Exists(string mutexName) => mutexName == CheckForRunningAppsViewModel.PdfCreatorMutexName && !AppClosed.Task.IsCompleted;
-            public Task WaitForMutex(string mutexName) => AppClosed.Task;
         }
     }
 }
