@@ -68,8 +68,9 @@ namespace GUI.Tests
             Assert.Equal((0, ExitReason.Success, SetupResult.Success), (result.ExitCode, result.ExitReason, result.SetupResult));
             Assert.Equal(new[] { _texts.BackupSettingsAndPrinters, _texts.InstallingPDFCreator, _texts.InstallingPrinter }, _actions);
             Assert.Equal(new[] { (1, 4), (2, 4), (3, 4), (4, 4), (90, 100) }, _progress);
-            Assert.Contains("Action start: InstallFiles", File.ReadAllText(runner.LogFile));
-            Assert.Contains(" HOTFOLDER=0 ", File.ReadAllText(runner.LogFile));
+            var log = File.ReadAllText(runner.LogFile);
+            Assert.Contains("Action start: InstallFiles", log);
+            Assert.Contains(" HOTFOLDER=0 ", log);
             Assert.Equal(new Version(3, 1, 0, 7), AppSearch.GetProductVersionFromUpgradeCode(_upgradeCode));
             Assert.Equal("PDFCreator", new PrinterHelper().GetPdfCreatorPrinters().Single(), true);
             using (var key = Registry.LocalMachine.OpenSubKey(ProjectConstants.RegistrySettingsPath))
