@@ -21,7 +21,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using ActivationTranslation = taldario.PDFCreator.Setup.Shared.Translations.ActivationTranslation;
 
 namespace taldario.PDFCreator.Setup.GUI.ViewModels
 {
@@ -354,7 +353,7 @@ namespace taldario.PDFCreator.Setup.GUI.ViewModels
 
             LicenseStatus = new LicenseStatus(false, Translation.CheckingLicenseKey);
             _activation = await Task.Run(() => _licenseChecker.ActivateWithKey(LicenseKey));
-            LicenseStatus = _licenseStatusHelper.DetermineLicenseStatus(_activation, (ActivationTranslation)Translation);
+            LicenseStatus = _licenseStatusHelper.DetermineLicenseStatus(_activation, Translation);
         }
 
         public LicenseStatus LicenseStatus
