@@ -29,7 +29,7 @@ namespace taldario.PDFCreator.Setup.GUI.ViewModels
         }
 
         /// <summary>
-        /// Completes once the user picks either button; a second click would make SetResult throw.
+        /// Completes once the user picks either button; a second click changes nothing.
         /// </summary>
         private readonly TaskCompletionSource<object> _taskCompletionSource = new TaskCompletionSource<object>();
 
