@@ -24,7 +24,7 @@ namespace taldario.PDFCreator.Setup.GUI
         private readonly ITools _tools;
 
         private bool _latestPdfArchitectInstalled;
-        private Version _alreadyInstalledpdfArchitectVersion;
+        private Version _alreadyInstalledPdfArchitectVersion;
         private DateTime _startTime;
 
         public InstallCheckRunner(ISetupStatusProvider setupStatusProvider, IEditionProperties editionProperties,
@@ -44,15 +44,15 @@ namespace taldario.PDFCreator.Setup.GUI
         public void InitializeInstallCheckData()
         {
             _startTime = DateTime.Now;
-            _alreadyInstalledpdfArchitectVersion = _tools.GetInstalledPdfArchitectVersion();
+            _alreadyInstalledPdfArchitectVersion = _tools.GetInstalledPdfArchitectVersion();
 
             _latestPdfArchitectInstalled = false;
             
-            if (_alreadyInstalledpdfArchitectVersion != null)
+            if (_alreadyInstalledPdfArchitectVersion != null)
             {
                 // Counts as latest when the installed major version is at least the current one;
                 // with no installed version this stays false.
-                _latestPdfArchitectInstalled = _alreadyInstalledpdfArchitectVersion.Major >= ProjectConstants.CurrentPDFArchitectMajorVersion;
+                _latestPdfArchitectInstalled = _alreadyInstalledPdfArchitectVersion.Major >= ProjectConstants.CurrentPDFArchitectMajorVersion;
             }
         }
 
@@ -72,18 +72,18 @@ namespace taldario.PDFCreator.Setup.GUI
                     return; // only start if a newer version gets installed
 
                 var setupLanguage = userInput.LanguageIso2LetterCode;
-                var updateVersion = setupStatus.IsUpdate;
+                var isUpdate = setupStatus.IsUpdate;
 
-                var pdfArchitectCheck = userInput.PdfArchitectIsSelected;
-                var pdfArchitectAlreadyInstalled = _alreadyInstalledpdfArchitectVersion != null;
-                var secondchancebutton = userInput.PdfArchitectSecondChanceSelection;
-                var boolOpenedAdvancedSettings = userInput.UserOpenedAdvancedSettings;
+                var pdfArchitectSelected = userInput.PdfArchitectIsSelected;
+                var pdfArchitectAlreadyInstalled = _alreadyInstalledPdfArchitectVersion != null;
+                var secondChanceSelection = userInput.PdfArchitectSecondChanceSelection;
+                var openedAdvancedSettings = userInput.UserOpenedAdvancedSettings;
 
-                var statusExitCode = GetExitStatus(setupStatus);
-                var reasonExitCode = GetExitReason(setupStatus);
+                var exitStatus = GetExitStatus(setupStatus);
+                var exitReason = GetExitReason(setupStatus);
 
-                var statuslastStep = (int)_setupStatusProvider.Status.CurrentStep;
-                var durationinseconds = (int)(DateTime.Now - _startTime).TotalSeconds;
+                var lastStep = (int)_setupStatusProvider.Status.CurrentStep;
+                var durationInSeconds = (int)(DateTime.Now - _startTime).TotalSeconds;
 
                 var setupPageCount = 3;
 
@@ -93,10 +93,10 @@ namespace taldario.PDFCreator.Setup.GUI
                 var installCheckProperties = new InstallCheckProperties(
                     _editionProperties.InstallCheckProductID,
                     _versionHelper.GetApplicationVersion(),
-                    setupLanguage, string.Empty, string.Empty, campaign, updateVersion,
-                    pdfArchitectCheck, secondchancebutton,
-                    pdfArchitectAlreadyInstalled, boolOpenedAdvancedSettings,
-                    statusExitCode, statuslastStep, durationinseconds, setupPageCount, reasonExitCode);
+                    setupLanguage, string.Empty, string.Empty, campaign, isUpdate,
+                    pdfArchitectSelected, secondChanceSelection,
+                    pdfArchitectAlreadyInstalled, openedAdvancedSettings,
+                    exitStatus, lastStep, durationInSeconds, setupPageCount, exitReason);
 
                 // Components are sent as a comma-joined list, e.g. "PDFARCHITECT,IMAGES2PDF"; an
                 // empty selection gives an empty string.
@@ -105,7 +105,7 @@ namespace taldario.PDFCreator.Setup.GUI
                     userInput.ProxySettings.ProxyUsername,
                     userInput.ProxySettings.ProxyPassword,
                     _latestPdfArchitectInstalled,
-                    _alreadyInstalledpdfArchitectVersion,
+                    _alreadyInstalledPdfArchitectVersion,
                     string.Join(",", selectedComponents),
                     userInput.SetupMode,
                     Environment.Is64BitOperatingSystem,
@@ -114,9 +114,9 @@ namespace taldario.PDFCreator.Setup.GUI
 
                 var logger = NLogLogger.CreateLogger();
 
-                var installer = new InstallCheckHelper(setupRuntimeProperties, new WebRequestSender(), logger);
+                var installCheckHelper = new InstallCheckHelper(setupRuntimeProperties, new WebRequestSender(), logger);
 
-                var result = installer.RunInstallCheck(installCheckProperties);
+                var result = installCheckHelper.RunInstallCheck(installCheckProperties);
 
                 // Key2 becomes "pdfc_" plus the install id, e.g. id 42 gives "pdfc_42".
                 var pdfArchitectParameters = new PdfArchitectParameters(
