@@ -5,7 +5,7 @@ namespace taldario.PDFCreator.Setup.GUI.Helper
 {
     public class AppSearchWrapper : IAppSearchWrapper
     {
-        public Version GetVersionProductVersionFromUpgradeCode()
+        public Version GetProductVersionFromUpgradeCode()
         {
             // The upgrade code is passed in braced GUID format ("B"), for example
             // {xxxxxxxx-xxxx-xxxx-xxxx-xxxxxxxxxxxx}.

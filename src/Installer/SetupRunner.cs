@@ -208,7 +208,7 @@ namespace taldario.PDFCreator.Setup.GUI.Installer
         {
             var productVersion = new Version(VersionString);
 
-            var existingVersion = _appSearchWrapper.GetVersionProductVersionFromUpgradeCode();
+            var existingVersion = _appSearchWrapper.GetProductVersionFromUpgradeCode();
 
             if (existingVersion == null)
                 return false;

@@ -25,7 +25,7 @@ namespace taldario.PDFCreator.Setup.GUI.LaunchConditions
 
         public ExitReason CheckCondition(bool isInteractive)
         {
-            var installedVersion = _appSearchWrapper.GetVersionProductVersionFromUpgradeCode();
+            var installedVersion = _appSearchWrapper.GetProductVersionFromUpgradeCode();
             if (installedVersion == null)
                 return ExitReason.Success;
 

@@ -132,7 +132,7 @@ namespace GUI.Tests
         private class Fakes : IAppSearchWrapper, IPDFCreatorVersionHelper, IEditionProperties
         {
             public Version Installed;
-            public Version GetVersionProductVersionFromUpgradeCode() => Installed;
+            public Version GetProductVersionFromUpgradeCode() => Installed;
             public string GetProductCodeFromUpgradeCode() => "";
             public Version GetApplicationVersion() => new Version(4, 2, 0, 0);
             public string FormatWithTwoDigits() => "";
