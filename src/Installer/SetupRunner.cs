@@ -176,15 +176,14 @@ namespace taldario.PDFCreator.Setup.GUI.Installer
             UpdateCurrentAction(_translation.InstallingPDFCreator);
             _logger.Info("Execute MSI");
             var tcs = new TaskCompletionSource<bool>();
-            var msiSetup = _wixSharpSetup;
             // The handlers are added on every call and are never removed. Running RunInstall a
             // second time would add a second SetupComplete handler, and SetResult on a completed
             // task throws.
-            msiSetup.ActionStarted += (sender, a) => UpdateInstallAction(msiSetup.CurrentActionName);
-            msiSetup.ProgressChanged += (sender, a) => HandleMsiProgressChanged(msiSetup);
-            msiSetup.SetupComplete += (sender, a) => tcs.SetResult(true);
+            _wixSharpSetup.ActionStarted += (sender, a) => UpdateInstallAction(_wixSharpSetup.CurrentActionName);
+            _wixSharpSetup.ProgressChanged += (sender, a) => HandleMsiProgressChanged(_wixSharpSetup);
+            _wixSharpSetup.SetupComplete += (sender, a) => tcs.SetResult(true);
 
-            msiSetup.StartInstall(args);
+            _wixSharpSetup.StartInstall(args);
             // This completes only when SetupComplete fires. MsiErrorCode is read after it, so it
             // holds the final result of the MSI.
             await tcs.Task;
