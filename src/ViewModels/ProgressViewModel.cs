@@ -77,9 +77,9 @@ namespace taldario.PDFCreator.Setup.GUI.ViewModels
             };
 
 
-            var progressUpdater = RunInstall();
+            var installTask = RunInstall();
             // Finishes only when both the install and the minimum display time are done.
-            await Task.WhenAll(progressUpdater, MinimumDisplayTimeTask);
+            await Task.WhenAll(installTask, MinimumDisplayTimeTask);
         }
 
         public CloseButtonAction CloseButton()
