@@ -42,9 +42,7 @@ namespace taldario.PDFCreator.Setup.GUI
 
         public void CopyAndInstallInBackground(UserInput userInput)
         {
-            string setupParameters;
-
-            setupParameters = "/quiet" // no interaction
+            var setupParameters = "/quiet" // no interaction
                                 + " /run_application=0" // do not run pdfa after setup
                                 + " /default_application=0" // do not set pdfa as default pdf application
                                 + " /desktop_shortcut=1" // create shortcut (checkbox)
