@@ -24,8 +24,7 @@ namespace taldario.PDFCreator.Setup.GUI.Helper
 
         public static NLogLogger CreateLogger()
         {
-            var logger = LogManager.GetCurrentClassLogger();
-            return new NLogLogger(logger);
+            return new NLogLogger(LogManager.GetCurrentClassLogger());
         }        
     }
 }
