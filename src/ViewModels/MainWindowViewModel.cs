@@ -119,7 +119,7 @@ namespace taldario.PDFCreator.Setup.GUI.ViewModels
                 foreach (var step in _steps)
                 {
                     // Checked just before each step runs, so an earlier step's result can skip a
-                    // later one, as the error page is after a successful install.
+                    // later one, as the error page is skipped after a successful install.
                     if (step.IsStepRequired(userInput))
                     {
                         // The current step id is recorded before the page switches, so the status
